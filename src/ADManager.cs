@@ -108,6 +108,9 @@ public class ADManager : MonoBehaviour
     }
 
     public void ShockPhone(){
+        if(Application.platform == RuntimePlatform.Android){
+            AndroidManager.ShockPhone();
+        }
     }
 
     /// <summary>

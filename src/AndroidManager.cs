@@ -3,17 +3,19 @@ using UnityEngine;
 public class AndroidManager : MonoBehaviour
 {
     /// <summary>
-    /// Nothing shown assigns these, so every guarded call below returns its fallback while they
-    /// stay null.
+    /// Set by Init; until then every guarded call below returns its fallback.
     /// </summary>
     static AndroidJavaClass m_unityPlayer;
     static AndroidJavaObject m_curActivity;
 
     /// <summary>
-    /// Builds the UnityAdBridge tables; ADManager.Start calls this on Android only.
+    /// Takes the current activity and builds the UnityAdBridge tables; ADManager.Start calls this on
+    /// Android only.
     /// </summary>
     public static void Init()
     {
+        m_unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        m_curActivity = m_unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         UnityAdBridge.Init();
     }
 

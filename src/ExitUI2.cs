@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using FairyGUI;
-using FairyGUI.Utils;
 
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 
 using FairyGUI;
-using FairyGUI.Utils;
 using UnityEngine;
 
 

@@ -1,7 +1,5 @@
-using DG.Tweening;
 
 using FairyGUI;
-using FairyGUI.Utils;
 using UnityEngine;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
-using DG.Tweening;
 
 /// <summary>
 /// Decides on contact whether the ball picks up a colour or dies.

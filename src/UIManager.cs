@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using FairyGUI;
-using FairyGUI.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityUIPackage;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Switches between the game's screens. Every handler disposes all screens before building one, so
@@ -25,6 +22,9 @@ public class UIManager : MonoBehaviour
     void Start()
     {
         Debug.Log("run in UIManager.Start");
+        // Kept while the levels load, so the back key and the screen events still reach it;
+        // onBackMenu destroys it.
+        DontDestroyOnLoad(gameObject);
         GRoot.inst.SetContentScaleFactor(640, 1136,UIContentScaler.ScreenMatchMode.MatchHeight);
         mainUI = new MainUI();
         Debug.Log(PlayerPrefs.GetInt("Level",1));
@@ -200,6 +200,20 @@ public class UIManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
+        // The back key opens the exit dialog: ExitUI quits a build with this one game (SceneIndex 1),
+        // ExitUI2 goes back to the menu.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            if (PlayerPrefs.GetInt("SceneIndex") == 1)
+            {
+                if (exitUI.hasDispose)
+                    exitUI = new ExitUI();
+                exitUI.SetActive(true);
+            }
+            else
+            {
+                new ExitUI2().SetActive(true);
+            }
+        }
     }
 }
