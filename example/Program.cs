@@ -18,7 +18,17 @@ public static class Program
         Scenes.Register();
         string line;
         while (!Host.HasQuit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
-            Execute(line);
+        {
+            // As in Unity, an exception in the game's code is logged and the game goes on.
+            try
+            {
+                Execute(line);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+            }
+        }
     }
 
     /// <summary>Runs one command; the game starts with the first that is not a setting of the app or of PlayerPrefs.</summary>

@@ -13,7 +13,7 @@ namespace FairyGUI
     {
         public string name = "";
         public bool visible = true;
-        public float x, y, width, height, scaleX = 1, scaleY = 1;
+        public float x, y, height, scaleX = 1, scaleY = 1;
         /// <summary>Views of a higher order stay above the others of their parent.</summary>
         public int sortingOrder;
         public GGroup group;

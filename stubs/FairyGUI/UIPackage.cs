@@ -1,9 +1,9 @@
 // A small replacement of FairyGUI (not FairyGUI's code): packages of views read from the project's own
-// files Resources/UI/<package>.xml, in a plain XML of this replacement. A <package name=".."> holds
-// <component name=".."> views; their children are component, button, group, text, image, loader, list
-// (item="component of the same package") and progress elements, with the attributes name, x, y, width,
-// height, visible, text, group, url, value and max, and controller and transition elements (name,
-// duration) of their component.
+// files Resources/UI/<package>.xml, in a plain XML of this replacement. A <package name=".."> holds its
+// views as component or button elements with a name. Their children are component, button, group, text,
+// image, loader, list (item="view of the same package") and progress elements, with the attributes name,
+// x, y, height, visible, text, group, url, value and max, and the controller and transition elements
+// (name, duration) of their component.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -57,7 +57,6 @@ namespace FairyGUI
             obj.name = (string)e.Attribute("name") ?? "";
             obj.text = (string)e.Attribute("text");
             obj.SetXY((float)Number(e, "x", 0), (float)Number(e, "y", 0));
-            obj.width = (float)Number(e, "width", 0);
             obj.height = (float)Number(e, "height", 0);
             obj.visible = (string)e.Attribute("visible") != "false";
             if (e.Attribute("group") != null)

@@ -40,8 +40,6 @@ namespace UnityEngine
         internal bool kept;
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
