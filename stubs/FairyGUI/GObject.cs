@@ -201,11 +201,9 @@ namespace FairyGUI
         void Tween(object param)
         {
             tweenTime += Time.unscaledDeltaTime;
-            double reached = from + (target - from) * Math.Min(1, tweenTime / tweenDuration);
+            current = Math.Max(min, Math.Min(max, from + (target - from) * Math.Min(1, tweenTime / tweenDuration)));
             if (tweenTime >= tweenDuration)
-                value = reached;
-            else
-                current = Math.Max(min, Math.Min(max, reached));
+                Timers.inst.Remove(Tween);
         }
 
         internal override void Print(StringBuilder sb, string indent)

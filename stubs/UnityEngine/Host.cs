@@ -19,7 +19,6 @@ namespace UnityEngine
         /// <summary>Turns a build index into a scene path; null past the last one.</summary>
         public static Func<int, string> BuildOrder = index => null;
         public static bool HasQuit;
-        public static int frameCount;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Object> pendingDestroys = new List<Object>();
@@ -70,7 +69,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -132,7 +130,7 @@ namespace UnityEngine
                 {
                     loads.Remove(op);
                     pendingName = op.scene;
-                    pendingScene = Scenes(op.scene);
+                    pendingScene = op.build;
                     op.progress = 1;
                     op.isDone = true;
                 }
@@ -281,16 +279,23 @@ namespace UnityEngine
             delayed.Add(Tuple.Create(Time.unscaledTime + seconds, action));
         }
 
-        internal static void LoadScene(string name)
+        /// <summary>The code that builds the scene; an unknown scene logs an error and gives null.</summary>
+        static Action Builder(string name)
         {
             Action build = Scenes(name);
             if (build == null)
-            {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-                return;
+            return build;
+        }
+
+        internal static void LoadScene(string name)
+        {
+            Action build = Builder(name);
+            if (build != null)
+            {
+                pendingName = name;
+                pendingScene = build;
             }
-            pendingName = name;
-            pendingScene = build;
         }
 
         internal static void LoadScene(int buildIndex)
@@ -304,10 +309,8 @@ namespace UnityEngine
 
         internal static AsyncOperation LoadSceneAsync(string name)
         {
-            AsyncOperation op = new AsyncOperation { scene = name };
-            if (Scenes(name) == null)
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-            else
+            AsyncOperation op = new AsyncOperation { scene = name, build = Builder(name) };
+            if (op.build != null)
                 loads.Add(op);
             return op;
         }

@@ -282,6 +282,7 @@ namespace UnityEngine
     public class AsyncOperation
     {
         internal string scene;
+        internal Action build;
         public bool allowSceneActivation = true;
         public float progress;
         public bool isDone;
