@@ -27,9 +27,12 @@ public class ADManager : MonoBehaviour
 
     void OnDestroy()
     {
-        // Clears the static reference; isExist stays true, so a later ADManager object would
-        // destroy itself in Awake.
-        _instance = null;
+        // Clears the static reference only for the live manager, not for a duplicate destroyed in
+        // Awake; isExist stays true, so a later ADManager object would destroy itself in Awake.
+        if (_instance == this)
+        {
+            _instance = null;
+        }
     }
 
     void Awake()

@@ -5,12 +5,12 @@ using UnityEngine.UI;
 public class IconManager : MonoBehaviour
 {
     /// <summary>
-    /// Constructing a MonoBehaviour with new produces an instance without a GameObject.
+    /// Made on a new GameObject, whose Awake registers it, while no IconManager has woken.
     /// </summary>
     public static IconManager Instance{
 		get{
 			if(_instance == null){
-               _instance = new IconManager ();
+               _instance = new GameObject ("IconManager").AddComponent<IconManager> ();
 			}
 			return _instance;
 		}

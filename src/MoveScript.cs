@@ -394,7 +394,13 @@ public class MoveScript : MonoBehaviour {
 
     void begin()
     {
+        // A second tap within the delay has invoked begin again; the game begins once.
+        if (isGame)
+        {
+            return;
+        }
         isGame = true;
+        canRevive = true;
         EventManager.GetInstance.DispatchEvent("GameBegin", null);
     }
 

@@ -61,7 +61,7 @@ public class ReliveUI : BaseSprite
 
         Debug.Log("KKKKKKKKKKKKKKKKKKKKKKKK");
 
-        // Listeners are removed only on success; after a failed ad they stay.
+        // Listeners are removed when the ad reports back, watched or failed.
         EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_success", getReLive);
         EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_fail", addTime);
 
@@ -71,6 +71,8 @@ public class ReliveUI : BaseSprite
     void addTime(object _data)
     {
         EventManager.GetInstance.DispatchEvent("ShowFail", null);
+        EventManager.GetInstance.RemoveEventListener("level_fail_mfzs_video_success", getReLive);
+        EventManager.GetInstance.RemoveEventListener("level_fail_mfzs_video_fail", addTime);
     }
 
     void getReLive(object param = null)

@@ -1,18 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Generic holder for one shared instance, created lazily on first access to Instance.
+/// Base of a component with one shared instance: the T that woke last, else one created lazily on a new
+/// GameObject on first access to Instance.
 /// </summary>
-public class Singleton<T> where T : MonoBehaviour
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    private static Singleton<T> _instance;
-    public static Singleton<T> Instance
+    private static T _instance;
+    public static T Instance
     {
         get
         {
             if (_instance == null)
             {
-                _instance = new Singleton<T>();
+                _instance = new GameObject(typeof(T).Name).AddComponent<T>();
             }
 
             return _instance;
@@ -20,10 +21,10 @@ public class Singleton<T> where T : MonoBehaviour
     }
 
     /// <summary>
-    /// Only an instance of this class is assigned here, never the T component itself.
+    /// A T placed in a scene registers itself here.
     /// </summary>
     void Awake()
     {
-        _instance = this;
+        _instance = this as T;
     }
 }

@@ -82,8 +82,8 @@ public class UnityAdBridge
             {"first_load",NullClose},
         };
 
-        // Each placement refreshes isready from the matching native query; the banner entry leaves
-        // isready untouched.
+        // Each placement refreshes isready from the matching native query; the banner entry has no
+        // query and leaves isready false.
         actionState = new Dictionary<string, System.Action>(){
             {"banner",NullState},
             {"game_fail",getInterstitialState},
@@ -129,9 +129,10 @@ public class UnityAdBridge
         Debug.Log("IsAdReady:IsAdReady->adName is "+name);
         // A null name throws here as well.
         if(actionState.ContainsKey(name)){
+            // Cleared first, so "banner", whose NullState queries nothing, does not return what the
+            // last query left behind.
+            isready = false;
             actionState[name]();
-            // For "banner", NullState does not update isready, so this returns whatever the last
-            // query left behind.
             return isready;
         }
         return false;

@@ -31,6 +31,23 @@ public class HelperTests
         Assert.Equal("a1b1", log);
     }
 
+    class Placed : Singleton<Placed> { }
+
+    class Made : Singleton<Made> { }
+
+    [Fact]
+    public void SingletonsAreComponentsOnAGameObject()
+    {
+        Play.Fresh();
+        IconManager.Dispose();
+        Assert.Same(IconManager.Instance, IconManager.Instance);
+        Assert.NotNull(IconManager.Instance.gameObject);
+        Placed placed = new GameObject("placed").AddComponent<Placed>();
+        Assert.Same(placed, Singleton<Placed>.Instance);
+        Assert.Same(Made.Instance, Made.Instance);
+        Assert.Equal("Made", Made.Instance.gameObject.name);
+    }
+
     [Fact]
     public void XmlTablesFillEveryField()
     {

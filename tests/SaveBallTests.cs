@@ -184,6 +184,27 @@ public class SaveBallTests
         Assert.NotNull(Play.Shown("ReliveUI"));
         Play.Run("click ReliveUI/resultBtn");
         Assert.NotNull(Play.Shown("FailUI"));
+
+        // A level begun by a tap after a revive offers the revive again.
+        Play.Playing("video ready");
+        Play.Run("hit Enemy", "wait 1.05", "click ReliveUI/reliveBtn");
+        Play.Until(() => Play.Shown("SuccessUI") != null);
+        Play.Run("click SuccessUI/backHome", "wait 0.3", "touch 320 600", "release", "wait 0.3", "hit Enemy", "wait 1.05");
+        Assert.NotNull(Play.Shown("ReliveUI"));
+    }
+
+    [Fact]
+    public void AFailedVideoShowsTheFailScreenOnce()
+    {
+        Play.Fresh("Game/SaveBall/Scenes/StartScene");
+        string[] reviveFails = { "wait 1", "hit Enemy", "wait 1.05", "click ReliveUI/reliveBtn", "send ADManager VideoCallBack level_fail_mfzs_video_fail" };
+        Play.Run("video ready", "wait 0.5", "touch 320 600", "release", "video none");
+        Play.Run(reviveFails);
+        Assert.NotNull(Play.Shown("FailUI"));
+        Play.Run("click FailUI/replayBtn");
+        Play.Run(reviveFails);
+        Assert.NotNull(Play.Shown("FailUI"));
+        Assert.Equal(2, AndroidApp.Calls.FindAll(c => c == "openAndroidInterstitial()").Count);
     }
 
     [Fact]

@@ -51,8 +51,8 @@ namespace BELMEZA
                 Debug.Log("eeeeeeeeeeeeeeeeeeee");
                 Debug.Log(www.error);
             }
-            // After the yield, isDone is true, so finishFun runs even when error is set.
-            if (www.isDone)
+            // On error finishFun is not called, as httpFun skips its callback.
+            else if (www.isDone)
             {
                 Debug.Log("ddddddddddddddddd");
 
