@@ -399,9 +399,7 @@ public class MoveScript : MonoBehaviour {
         {
             return;
         }
-        isGame = true;
-        canRevive = true;
-        EventManager.GetInstance.DispatchEvent("GameBegin", null);
+        BeginGame();
     }
 
     void onSuccess(object param = null)
