@@ -30,7 +30,7 @@ public class MainSceneUI : MonoBehaviour {
         GRoot.inst.SetContentScaleFactor(640, 1136, UIContentScaler.ScreenMatchMode.MatchWidth);
         // The listener must be registered before the menu is built, because the menu dispatches
         // "LoadScene".
-        EventManager.GetInstance.AddEventListener("LoadScene", loadScene1);
+        EventManager.GetInstance.AddEventListener("LoadScene", loadScene);
         ui = new MainSceneSp();
         Time.timeScale = 1;
         Debug.Log("unitylog, screen_w:" + Screen.width + ", screen_h:" + Screen.height);
@@ -39,19 +39,19 @@ public class MainSceneUI : MonoBehaviour {
 	/** 加载目标场景
 	 * @param _data 场景名称
 	 */
-    void loadScene1(object _data)
+    void loadScene(object _data)
     {
         sceneName = _data.ToString();//场景名称
         Debug.Log("fffffffffffffffffffffffffffffffffffffff"+ sceneName);
-		StartCoroutine("LoadScene2");
+		StartCoroutine("LoadTargetScene");
     }
 
 	/** 目标场景加载协程
 	 * 每帧更新游戏进度条，当加载完成后，调用ui.hide
 	 */
-	private IEnumerator LoadScene2()
+	private IEnumerator LoadTargetScene()
 	{
-		Debug.Log ("run in LoadScene2");
+		Debug.Log ("run in LoadTargetScene");
 		async = SceneManager.LoadSceneAsync (sceneName);
         // Activation is held back so the bar can be driven up to full before the new scene
         // replaces this one.

@@ -33,10 +33,10 @@ namespace BELMEZA
         {
             Debug.Log(url);
             Debug.Log(finishFun);
-            base.StartCoroutine(this.loadImgaaa(url, finishFun));
+            base.StartCoroutine(this.loadImg(url, finishFun));
         }
 
-        private IEnumerator loadImgaaa(string url, GLoader.BeginLoad finishFun)
+        private IEnumerator loadImg(string url, GLoader.BeginLoad finishFun)
         {
             Debug.Log("aaaaaaaaaaaaaaaa");
 
