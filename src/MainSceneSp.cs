@@ -372,7 +372,7 @@ public class MainSceneSp : BaseSprite
 	public void hide()
     {
         // Waits 0.25 seconds before disposing, so the full progress bar can still be seen.
-        doOnce((float)0.25, onHide, null);
+        doOnce(0.25f, onHide, null);
     }
 
     void onHide(object param)

@@ -66,12 +66,12 @@ public class MoveScript : MonoBehaviour {
         }
         else if (GameObject.Find("GameObject/platfrom") != null)
         {
-            platfrom = (GameObject)GameObject.Find("GameObject/platfrom");
+            platfrom = GameObject.Find("GameObject/platfrom");
             platfrom.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture>("Texture/road" + (rand + 1));
         }
         else
         {
-            platfrom = (GameObject)GameObject.Find("platform");
+            platfrom = GameObject.Find("platform");
             platfrom.GetComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture>("Texture/road" + (rand+1));
         }
 

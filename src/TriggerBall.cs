@@ -36,7 +36,7 @@ public class TriggerBall : MonoBehaviour {
             int count = this.transform.Find("posui").childCount;
             for (int i = 0; i < count; i++)
             {
-                this.transform.Find("posui").GetChild(i).GetComponent<MeshRenderer>().material.mainTexture = (Texture)Resources.Load<Texture>("Texture/" + other.name);
+                this.transform.Find("posui").GetChild(i).GetComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture>("Texture/" + other.name);
             }
         }
         else if (other.name != "Finish" && other.name != "finish" && other.name != "line" && other.name != "Quad" && other.name != "Platfrom" && colorTag != "color0" && colorTag != other.tag)

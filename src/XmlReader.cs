@@ -58,8 +58,7 @@ public class XmlReader : MonoBehaviour
         // The path is a Resources path without file extension; a missing asset makes textAsset1
         // null and the .text read throws.
         List<SkinData> skin_list = new List<SkinData>();
-        TextAsset textAsset1 = new TextAsset();
-        textAsset1 = Resources.Load(path) as TextAsset;
+        TextAsset textAsset1 = Resources.Load(path) as TextAsset;
         SecurityParser parser = new SecurityParser();//实例化一个xml解析文件SecurityParser类，parser接收xml的文本资源textAsset1
         parser.LoadXml(textAsset1.text);//解析textAsset1.text
         foreach (SecurityElement node in parser.ToXml().Children)//SecurityElement:Xml操作类
@@ -91,8 +90,7 @@ public class XmlReader : MonoBehaviour
     public static List<ItemData> ReadItemData(string path)//Item.xml
     {
         List<ItemData> item_data_list = new List<ItemData>();
-        TextAsset textAsset1 = new TextAsset();
-        textAsset1 = Resources.Load(path) as TextAsset;
+        TextAsset textAsset1 = Resources.Load(path) as TextAsset;
         SecurityParser parser = new SecurityParser();
         parser.LoadXml(textAsset1.text);
         foreach (SecurityElement node in parser.ToXml().Children)
@@ -134,8 +132,7 @@ public class XmlReader : MonoBehaviour
     public static List<LevelData> ReadLevelData(string path)//Level.xml
     {
         List<LevelData> levle_data_list = new List<LevelData>();
-        TextAsset textAsset1 = new TextAsset();
-        textAsset1 = Resources.Load(path) as TextAsset;
+        TextAsset textAsset1 = Resources.Load(path) as TextAsset;
         SecurityParser parser = new SecurityParser();
         parser.LoadXml(textAsset1.text);
         foreach (SecurityElement node in parser.ToXml().Children)
@@ -181,8 +178,7 @@ public class XmlReader : MonoBehaviour
     public static List<EndlessData> ReadEndlessData(string path)
     {
         List<EndlessData> endless_data_list = new List<EndlessData>();
-        TextAsset textAsset1 = new TextAsset();
-        textAsset1 = Resources.Load(path) as TextAsset;
+        TextAsset textAsset1 = Resources.Load(path) as TextAsset;
         SecurityParser parser = new SecurityParser();
         parser.LoadXml(textAsset1.text);
         foreach (SecurityElement node in parser.ToXml().Children)
