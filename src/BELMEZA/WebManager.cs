@@ -19,9 +19,8 @@ namespace BELMEZA
             // getInst returns null until this Awake runs; with several instances, the last one to
             // wake wins.
             _inst = this;
-            // -1 equals SleepTimeout.NeverSleep, so the screen never dims or locks while this
-            // object exists.
-            Screen.sleepTimeout = -1;
+            // The screen never dims or locks while this object exists.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
 
         public static WebManager getInst()
