@@ -318,7 +318,7 @@ namespace UnityEngine
         /// <summary>Queues a touch, a move, a release or a key; each takes the next frame of its own.</summary>
         public static void Touch(float x, float y)
         {
-            inputs.Enqueue(() => { Input.mousePosition = new Vector3(x, y, 0); Input.down = Input.held = true; });
+            inputs.Enqueue(() => { Input.mousePosition = new Vector3(x, y, 0); Input.down = true; });
         }
 
         public static void Move(float x, float y)
@@ -328,7 +328,7 @@ namespace UnityEngine
 
         public static void Release()
         {
-            inputs.Enqueue(() => { Input.up = true; Input.held = false; });
+            inputs.Enqueue(() => Input.up = true);
         }
 
         public static void Key(KeyCode key)

@@ -95,7 +95,7 @@ namespace UnityEngine
     {
         public static bool multiTouchEnabled = true;
         public static Vector3 mousePosition;
-        internal static bool down, up, held;
+        internal static bool down, up;
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
